@@ -56,7 +56,7 @@ namespace GallaVan
 		{
 			if (m_stream == null)
 			{
-				m_stream = new FileStream(m_file.FullName, FileMode.Open, m_isSink ? FileAccess.ReadWrite : FileAccess.Read, FileShare.ReadWrite);
+				m_stream = new FileStream(m_file.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 			}
 			m_stream.Position = position;
 			return StreamToBasicIO.ReadFully(m_stream, buffer);

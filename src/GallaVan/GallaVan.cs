@@ -908,7 +908,7 @@ namespace GallaVan
 			foreach (String key in stringPairs.Keys) {
 				StringKeyValuePair KeyVal = new StringKeyValuePair ();
 
-				if (key != null) {
+				if (key != null && stringPairs [key] != null) {
 					KeyVal.Key = key;
 					KeyVal.Value = stringPairs [key];
 					if (KeyVal.Value != null) {

@@ -1,0 +1,155 @@
+using System;
+using System.Threading;
+using Xunit;
+
+namespace GallaVan.Tests
+{
+	public class PoolTests
+	{
+		public PoolTests()
+		{
+			Helper.Init();
+			// init asks for two workers; returned extras idle out after WorkerTimeout.
+			Helper.WaitFor(() => Helper.IdleWorkers() == Helper.MinimumWorkers);
+		}
+
+		[Fact]
+		public void IdleWorkersComeBackLastInFirstOut()
+		{
+			GallaVan first = Helper.Start(), second = Helper.Start();
+			GallaVanMonitor.addProcessOwner(first);
+			GallaVanMonitor.addProcessOwner(second);
+			Assert.Same(second, GallaVanMonitor.getProcessOwner(0));
+			Assert.Same(first, GallaVanMonitor.getProcessOwner(0));
+			GallaVanMonitor.addProcessOwner(first);
+			GallaVanMonitor.addProcessOwner(second);
+		}
+
+		[Fact]
+		public void IdleWorkersPastTheTimeoutAreEndedBeyondTheMinimum()
+		{
+			GallaVan extra = Helper.Start();
+			GallaVanMonitor.addProcessOwner(extra);
+			// The monitor ends it on its own thread; it is looked at only once the monitor let go.
+			Helper.WaitFor(() => Helper.IdleWorkers() == Helper.MinimumWorkers);
+			Assert.False(extra.IsAlive());
+			GallaVan kept = (GallaVan) GallaVanMonitor.getProcessOwner(0);
+			Assert.True(kept.IsAlive());
+			GallaVanMonitor.addProcessOwner(kept);
+		}
+
+		[Fact]
+		public void RemovingAWorkerBelowTheMinimumStartsAnother()
+		{
+			ProcessOwner first = GallaVanMonitor.getProcessOwner(0), second = GallaVanMonitor.getProcessOwner(0);
+			Assert.Equal(0, Helper.IdleWorkers());
+			first.endProcess();
+			GallaVanMonitor.RemoveProcess(first);
+			GallaVan replacement = (GallaVan) GallaVanMonitor.getProcessOwner(0);
+			Assert.NotSame(first, replacement);
+			Assert.NotSame(second, replacement);
+			Assert.True(replacement.IsAlive());
+			GallaVanMonitor.addProcessOwner(second);
+			GallaVanMonitor.addProcessOwner(replacement);
+		}
+	}
+
+	public class TimeLimitTests
+	{
+		/// <summary>
+		/// Runs body on a thread of its own, so that no interrupt outlives it on a test thread.
+		/// </summary>
+		static Exception OnOwnThread(Action body)
+		{
+			Exception thrown = null;
+			Thread thread = new Thread(() =>
+			{
+				try
+				{
+					body();
+				}
+				catch (Exception e)
+				{
+					thrown = e;
+				}
+			});
+			thread.Start();
+			thread.Join();
+			return thrown;
+		}
+
+		static GallaVan StartDelayed()
+		{
+			Environment.SetEnvironmentVariable("GallaVanStubDelay", "1500");
+			try
+			{
+				return Helper.Start();
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("GallaVanStubDelay", null);
+			}
+		}
+
+		[Fact]
+		public void ARequestPastItsLimitEndsInATimeOut()
+		{
+			GallaVan gv = StartDelayed();
+			bool interrupted = false;
+			Exception thrown = OnOwnThread(() =>
+			{
+				GallaVanMonitor.beforeProcess(300);
+				try
+				{
+					gv.DAOpenDocument(Helper.Write("late"));
+				}
+				finally
+				{
+					interrupted = GallaVanMonitor.afterProcess();
+				}
+			});
+			Assert.IsType<GallaVanTimeOutException>(thrown);
+			Assert.True(interrupted);
+			gv.endProcess();
+		}
+
+		[Fact]
+		public void InterruptAllEndsARequestWithoutALimit()
+		{
+			GallaVan gv = StartDelayed();
+			Timer timer = new Timer(_ => GallaVanMonitor.interruptAll(), null, 500, Timeout.Infinite);
+			bool interrupted = false;
+			Exception thrown = OnOwnThread(() =>
+			{
+				GallaVanMonitor.beforeProcess(0);
+				try
+				{
+					gv.DAOpenDocument(Helper.Write("late"));
+				}
+				finally
+				{
+					interrupted = GallaVanMonitor.afterProcess();
+				}
+			});
+			timer.Dispose();
+			Assert.IsType<GallaVanTimeOutException>(thrown);
+			Assert.True(interrupted);
+			gv.endProcess();
+		}
+
+		static void InterruptMonitor()
+		{
+			GallaVan.init(Helper.Folder, 60000, 1, 200);
+			GallaVan idle = (GallaVan) GallaVanMonitor.getProcessOwner(0);
+			GallaVanMonitor.addProcessOwner(idle);
+			GallaVanMonitor.interruptMonitor();
+			AppDomain.CurrentDomain.SetData("result", idle.IsAlive() + " " + GallaVanMonitor.monitorRunning() + " " + (GallaVanMonitor.getProcessOwner(0) == null));
+		}
+
+		[Fact]
+		public void InterruptMonitorEndsIdleWorkersAndStops()
+		{
+			Assert.Equal("False False True", Helper.InNewDomain(InterruptMonitor));
+		}
+	}
+}
