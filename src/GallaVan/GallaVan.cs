@@ -1423,8 +1423,7 @@ namespace GallaVan
 
 			// Build the message
 			ToNative toNative = new ToNative ();
-			// The Type field is never set on this message, so it goes out with its protobuf
-			// default.
+			toNative.Type = ToNative.Types.Type.Dasavetreerecord;
 			DASaveTreeRecord daSaveTreeRecord = new DASaveTreeRecord ();
 			daSaveTreeRecord.Handle = hdoc.handle;
 			daSaveTreeRecord.IsRandom = false;
@@ -1471,6 +1470,7 @@ namespace GallaVan
 
 			// Build the message
 			ToNative toNative = new ToNative ();
+			toNative.Type = ToNative.Types.Type.Dasavetreerecord;
 			DASaveTreeRecord daSaveTreeRecord = new DASaveTreeRecord ();
 			daSaveTreeRecord.Handle = hdoc.handle;
 			daSaveTreeRecord.IsRandom = true;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.IO.Compression;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -50,6 +51,31 @@ namespace GallaVan.Tests
 		public static FileInfo Write(string text)
 		{
 			return Write(NewFolder(), "doc.txt", text);
+		}
+
+		/// <summary>
+		/// An archive of a.txt, a folder dir/ and dir/b.txt of two pages.
+		/// </summary>
+		public static FileInfo WriteZip()
+		{
+			FileInfo file = new FileInfo(Path.Combine(NewFolder().FullName, "archive.zip"));
+			using (ZipArchive zip = new ZipArchive(file.Create(), ZipArchiveMode.Create))
+			{
+				AddEntry(zip, "a.txt", ZipEntryText);
+				zip.CreateEntry("dir/");
+				AddEntry(zip, "dir/b.txt", "bee\fsecond page");
+			}
+			return file;
+		}
+
+		public const string ZipEntryText = "aaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaa";
+
+		static void AddEntry(ZipArchive zip, string name, string text)
+		{
+			using (StreamWriter writer = new StreamWriter(zip.CreateEntry(name).Open()))
+			{
+				writer.Write(text);
+			}
 		}
 
 		public static string Read(FileInfo file)
