@@ -56,28 +56,6 @@ namespace GallaVan.Tests
 
 	public class TimeLimitTests
 	{
-		/// <summary>
-		/// Runs body on a thread of its own, so that no interrupt outlives it on a test thread.
-		/// </summary>
-		static Exception OnOwnThread(Action body)
-		{
-			Exception thrown = null;
-			Thread thread = new Thread(() =>
-			{
-				try
-				{
-					body();
-				}
-				catch (Exception e)
-				{
-					thrown = e;
-				}
-			});
-			thread.Start();
-			thread.Join();
-			return thrown;
-		}
-
 		static GallaVan StartDelayed()
 		{
 			Environment.SetEnvironmentVariable("GallaVanStubDelay", "1500");
@@ -91,24 +69,39 @@ namespace GallaVan.Tests
 			}
 		}
 
-		[Fact]
-		public void ARequestPastItsLimitEndsInATimeOut()
+		/// <summary>
+		/// Opens a document under the time limit (0: none) on a thread of its own, so that no
+		/// interrupt outlives it on a test thread, and returns what the open threw.
+		/// </summary>
+		static Exception OpenUnderLimit(GallaVan gv, long timeout, out bool interrupted)
 		{
-			GallaVan gv = StartDelayed();
-			bool interrupted = false;
-			Exception thrown = OnOwnThread(() =>
+			Exception thrown = null;
+			bool afterProcess = false;
+			Thread thread = new Thread(() =>
 			{
-				GallaVanMonitor.beforeProcess(300);
+				GallaVanMonitor.beforeProcess(timeout);
 				try
 				{
 					gv.DAOpenDocument(Helper.Write("late"));
 				}
-				finally
+				catch (Exception e)
 				{
-					interrupted = GallaVanMonitor.afterProcess();
+					thrown = e;
 				}
+				afterProcess = GallaVanMonitor.afterProcess();
 			});
-			Assert.IsType<GallaVanTimeOutException>(thrown);
+			thread.Start();
+			thread.Join();
+			interrupted = afterProcess;
+			return thrown;
+		}
+
+		[Fact]
+		public void ARequestPastItsLimitEndsInATimeOut()
+		{
+			GallaVan gv = StartDelayed();
+			bool interrupted;
+			Assert.IsType<GallaVanTimeOutException>(OpenUnderLimit(gv, 300, out interrupted));
 			Assert.True(interrupted);
 			gv.endProcess();
 		}
@@ -117,22 +110,11 @@ namespace GallaVan.Tests
 		public void InterruptAllEndsARequestWithoutALimit()
 		{
 			GallaVan gv = StartDelayed();
-			Timer timer = new Timer(_ => GallaVanMonitor.interruptAll(), null, 500, Timeout.Infinite);
-			bool interrupted = false;
-			Exception thrown = OnOwnThread(() =>
+			bool interrupted;
+			using (new Timer(_ => GallaVanMonitor.interruptAll(), null, 500, Timeout.Infinite))
 			{
-				GallaVanMonitor.beforeProcess(0);
-				try
-				{
-					gv.DAOpenDocument(Helper.Write("late"));
-				}
-				finally
-				{
-					interrupted = GallaVanMonitor.afterProcess();
-				}
-			});
-			timer.Dispose();
-			Assert.IsType<GallaVanTimeOutException>(thrown);
+				Assert.IsType<GallaVanTimeOutException>(OpenUnderLimit(gv, 0, out interrupted));
+			}
 			Assert.True(interrupted);
 			gv.endProcess();
 		}
