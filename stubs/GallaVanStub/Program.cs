@@ -168,9 +168,7 @@ namespace GallaVanStub
 				break;
 			case NativeType.Daclosedocument:
 			case NativeType.Daclosetreerecord:
-				Get<Doc>(request.JustHandle.Handle);
-				handles.Remove(request.JustHandle.Handle);
-				SendOk();
+				Close<Doc>(request.JustHandle.Handle);
 				break;
 			case NativeType.Dagetfileid:
 				doc = Get<Doc>(request.JustHandle.Handle);
@@ -191,9 +189,7 @@ namespace GallaVanStub
 				RunExport(request.ExRunExport);
 				break;
 			case NativeType.Excloseexport:
-				Get<Export>(request.JustHandle.Handle);
-				handles.Remove(request.JustHandle.Handle);
-				SendOk();
+				Close<Export>(request.JustHandle.Handle);
 				break;
 			case NativeType.Excountpages:
 				long pages = Pages(DocOf(request.ExCountPages.Handle)).Length;
@@ -281,6 +277,13 @@ namespace GallaVanStub
 				throw new StubError(GallaVanSccErr.BAD_HANDLE, "No " + typeof(T).Name.ToLower() + " has handle " + handle);
 			}
 			return (T) found;
+		}
+
+		static void Close<T>(long handle) where T : class
+		{
+			Get<T>(handle);
+			handles.Remove(handle);
+			SendOk();
 		}
 
 		static Doc DocOf(long handle)
