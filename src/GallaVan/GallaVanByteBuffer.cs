@@ -176,12 +176,8 @@ namespace GallaVan
                         if (rdr.BaseStream != null)
                         {
                             read = rdr.BaseStream.EndRead(result);
-                            if (read == 0)
-                            {
-                                // A zero-byte read means no data yet; the loop sleeps 500 ms and
-                                // retries until nCount bytes arrive.
-                                Thread.Sleep(500);
-                            }
+                            // The read completed, so ReadCallback has set this pass's event.
+                            m_mre.Close();
                         }
                         else
                         {
@@ -195,10 +191,15 @@ namespace GallaVan
                     }
 				}
 				total += read;
-
+				// A zero-byte read means the helper closed its output: the short count tells the
+				// caller.
+				if (read == 0)
+				{
+					break;
+				}
 			}
-			// The write cursor moves only after all nCount bytes are in, so a partial read that
-			// throws leaves it unchanged.
+			// The write cursor moves only once the loop ends, so a read that throws leaves it
+			// unchanged.
 			m_writeposition += total;
 			return total;
 		}

@@ -84,6 +84,7 @@ namespace GallaVan
 			m_thread = new Thread(new ThreadStart(this.run));
 			m_thread.Name = "GallaVan process monitor";
 			m_thread.IsBackground = true;
+			monitorThread = m_thread;
 
 			//Check if the environment variable is set
 			String strEnvValue = System.Environment.GetEnvironmentVariable("OILPrintDebug");
@@ -139,7 +140,7 @@ namespace GallaVan
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.Synchronized)]
+		// Not synchronized: run has to take the lock again to leave its wait before the join ends.
 		private void interruptMonitorImp()
 		{
 			PrintDebugInfo("interruptMonitorImp()", DEBUGINFO.General);
@@ -185,8 +186,8 @@ namespace GallaVan
 						foreach (Thread thread in m_threadMap.Keys)
 						{
 							ThreadMonitorInfo info = m_threadMap[thread];
-							// The deadline is extended by the total creation allowance so time
-							// spent starting workers is not charged to the request.
+							// The deadline is extended by the latest creation allowance so time
+							// spent starting a worker is not charged to the request.
 							if (info.hasTimeout && Environment.TickCount > (long) (info.endTime + m_timetakenToCreateProcess))
 							{
 								// A thread still running after one interrupt is interrupted again
@@ -257,7 +258,7 @@ namespace GallaVan
 			{
 				PrintDebugInfo("processList size is 0 create a new one", DEBUGINFO.ProcessLo);
 				//delay needed to stablish time to kill processes created to replace current ones being used
-				m_timetakenToCreateProcess += procCreateTimeOutMiliSec;  //m_timetakenToCreateProcess in millisec
+				m_timetakenToCreateProcess = procCreateTimeOutMiliSec;  //m_timetakenToCreateProcess in millisec
 				m_owner = new GallaVan();
 				PrintDebugInfo("GetProcessOwner created new GallaVan" + (m_owner != null ? m_owner.ToString() : ""), DEBUGINFO.ProcessHi);
 			}

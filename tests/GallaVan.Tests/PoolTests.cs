@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.Reflection;
 using System.Threading;
 using Xunit;
 
@@ -117,6 +119,49 @@ namespace GallaVan.Tests
 			}
 			Assert.True(interrupted);
 			gv.endProcess();
+		}
+
+		[Fact]
+		public void AHelperThatDiesEndsTheRequestWithAnError()
+		{
+			GallaVan gv = StartDelayed();
+			Process helper = (Process) typeof(GallaVan).GetField("m_nativeProcess", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(gv);
+			bool interrupted;
+			using (new Timer(_ => helper.Kill(), null, 500, Timeout.Infinite))
+			{
+				Assert.IsType<GallaVanException>(OpenUnderLimit(gv, 5000, out interrupted));
+			}
+			Assert.False(interrupted);
+			gv.endProcess();
+		}
+
+		static void CreationAllowance()
+		{
+			GallaVan.init(Helper.Folder, 60000, 0, 200);
+			ProcessOwner[] workers = { GallaVanMonitor.getProcessOwner(0), GallaVanMonitor.getProcessOwner(1500), GallaVanMonitor.getProcessOwner(1500) };
+			Stopwatch watch = Stopwatch.StartNew();
+			GallaVanMonitor.beforeProcess(100);
+			try
+			{
+				Thread.Sleep(10000);
+			}
+			catch (ThreadInterruptedException)
+			{
+			}
+			GallaVanMonitor.afterProcess();
+			AppDomain.CurrentDomain.SetData("result", watch.ElapsedMilliseconds);
+			foreach (ProcessOwner worker in workers)
+			{
+				worker.endProcess();
+			}
+			GallaVanMonitor.interruptMonitor();
+		}
+
+		[Fact]
+		public void TheDeadlineAllowsForOneWorkerCreationNotTheirSum()
+		{
+			// Two workers were created with 1500 ms each: the 100 ms limit ends near 1600 ms, not 3100.
+			Assert.InRange((long) Helper.InNewDomain(CreationAllowance), 1500, 2800);
 		}
 
 		static void InterruptMonitor()
