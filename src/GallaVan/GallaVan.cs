@@ -1108,6 +1108,7 @@ namespace GallaVan
 			if (err.Code == 65537){
 			    DebugPrint ("Uncaught exception in GALLAVAN, GALLAVAN is exiting");
 			    m_nativeProcess = null;
+			    closeNativeIO ();
 			}
 
 			// Convert the returned code ID to a description
@@ -2189,9 +2190,12 @@ namespace GallaVan
 			DebugPrint (newPageCallback.ToString ());
 			try {
 				MarginText response = null;
-				// Only IOException is caught. If it comes from the callback, no response is sent
-				// at all.
-				response = m_callback.NewPage(newPageCallback.DwPageNumber);
+				try {
+					response = m_callback.NewPage(newPageCallback.DwPageNumber);
+				} catch (System.IO.IOException e) {
+					// An IOException from the callback is answered with empty margin text.
+					DebugPrint (e.StackTrace);
+				}
 				ToNative toNative = new ToNative();
 				toNative.Type = ToNative.Types.Type.Newpagecallbackresponse;
 				if (response != null) {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Threading.Tasks;
 using Xunit;
 using Zenlelia;
 
@@ -21,7 +22,7 @@ namespace GallaVan.Tests
 			public readonly List<string> Seen = new List<string>();
 			public readonly Dictionary<string, MemoryStream> Files = new Dictionary<string, MemoryStream>();
 			public readonly MemoryStream Temp = new MemoryStream();
-			public bool HandFiles;
+			public bool HandFiles, FailPages;
 
 			public override CreateNewFileResponse createNewFile(int parentOutputId, int outputId, Association association, string path)
 			{
@@ -45,6 +46,10 @@ namespace GallaVan.Tests
 
 			public override MarginText NewPage(long PageNumber)
 			{
+				if (FailPages)
+				{
+					throw new IOException("no margin text");
+				}
 				return new MarginText { Margintexts = { new MarginTextItem { Location = 1, Text = "page " + PageNumber } } };
 			}
 
@@ -102,6 +107,14 @@ namespace GallaVan.Tests
 			Assert.Contains("--- page 1 ---\nmargin 1: page 1\none\n", output);
 			Assert.Contains("--- page 2 ---\nmargin 1: page 2\nhidden two\n", output);
 			Assert.Equal(new[] { "1 notes first|second", "1 visible True", "2 notes ", "2 visible False" }, recorder.Seen);
+		}
+
+		[Fact]
+		public async Task APageCallbackThatFailsIsAnsweredWithoutMarginText()
+		{
+			Task<string> export = Task.Run(() => Helper.Export(gv, Helper.Write("text"), new Recorder { FailPages = true }));
+			Assert.Same(export, await Task.WhenAny(export, Task.Delay(10000)));
+			Assert.Contains("--- page 1 ---\ntext", await export);
 		}
 
 		[Fact]
