@@ -908,10 +908,10 @@ namespace GallaVan
 			foreach (String key in stringPairs.Keys) {
 				StringKeyValuePair KeyVal = new StringKeyValuePair ();
 
-				if (key != null && stringPairs [key] != null) {
+				if (key != null) {
 					KeyVal.Key = key;
-					KeyVal.Value = stringPairs [key];
-					if (KeyVal.Value != null) {
+					if (stringPairs [key] != null) {
+						KeyVal.Value = stringPairs [key];
 						exAddKeyVals.StringPairs.Add (KeyVal);
 					}
 				}
