@@ -40,7 +40,7 @@ namespace GallaVan
 		private static GallaVanStatus m_status = null;
 
 		// Threshold of requests before running process is restarted
-		private static uint m_GallaVanResetThreshold = 200;
+		private static uint m_GallaVanResetThreshold = DEFAULT_PROCESSRESETTHRESHOLD;
 
 		// Where GallaVan output files are going
 		private DirectoryInfo m_outputDirectory;
@@ -151,9 +151,9 @@ namespace GallaVan
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public static GallaVanStatus init (DirectoryInfo GallaVanDir)
 		{
-			// The defaults are a 10000-second worker timeout, no pre-started workers and a reset
-			// threshold of 200.
-			return init (GallaVanDir, 10000, 0, 200);
+			// The defaults are the monitor's idle worker timeout and minimum worker count and the
+			// default reset threshold.
+			return init (GallaVanDir, GallaVanMonitor.DEFAULT_IDLE_PROCESSTIMEOUT, GallaVanMonitor.DEFAULT_IDLE_MINPROCESSCOUNT, DEFAULT_PROCESSRESETTHRESHOLD);
 		}
 
 
@@ -163,12 +163,12 @@ namespace GallaVan
    * reset threshold.
    *
    *
-   * @param WorkerProcessTimeOut worker process timeout interval in seconds (0 means startup only)
+   * @param WorkerProcessTimeOut worker process timeout interval in milliseconds (0 means startup only)
    * @param MinimumWorkerCount minimum number of workers to be started at initialization
    * @param ProcessResetThreshold GallaVan process reset threshold
    */
 		[MethodImpl(MethodImplOptions.Synchronized)]
-		public static GallaVanStatus init (DirectoryInfo GallaVanDir, uint WorkerProcessTimeOut, uint MinimumWorkerCount, uint ProcessResetThreshold = 200)
+		public static GallaVanStatus init (DirectoryInfo GallaVanDir, uint WorkerProcessTimeOut, uint MinimumWorkerCount, uint ProcessResetThreshold = DEFAULT_PROCESSRESETTHRESHOLD)
 		{
 			// Are we already initialized
 			if (m_status != null) {
@@ -1105,7 +1105,7 @@ namespace GallaVan
 		private void handleErrorMessage (ErrorResponse err, String  callingMethod){
 
 			// Special case for uncaught exception in native code
-			if (err.Code == 65537){
+			if (err.Code == GallaVanSccErr.HELPER_EXITING){
 			    DebugPrint ("Uncaught exception in GALLAVAN, GALLAVAN is exiting");
 			    m_nativeProcess = null;
 			    closeNativeIO ();
