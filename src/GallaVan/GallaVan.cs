@@ -1380,9 +1380,9 @@ namespace GallaVan
 
 			// Send the message
 			sendPBMessage (toNative);
-			ToClient tot = waitForMessage (ToClient.Types.Type.Dagettreeresponse, "DAGetTree");
+			ToClient client = waitForMessage (ToClient.Types.Type.Dagettreeresponse, "DAGetTree");
 			DebugPrint ("DAGetTree END");
-			return tot.DaGetTreeResponse;
+			return client.DaGetTreeResponse;
 
 		}
 
@@ -1845,9 +1845,9 @@ namespace GallaVan
 
 			// Send the message
 			sendPBMessage(toNative);
-			ToClient cpr = waitForMessage(ToClient.Types.Type.Excountpagesresponse, "EXCountPages");
+			ToClient client = waitForMessage(ToClient.Types.Type.Excountpagesresponse, "EXCountPages");
 			DebugPrint("EXCountPages END");
-			return cpr.ExCountPagesResponse.DwPageCount;
+			return client.ExCountPagesResponse.DwPageCount;
 		}
 
 		/**
@@ -2123,10 +2123,10 @@ namespace GallaVan
 				// A callback-provided sink gets a fresh ioId, which the helper then uses in later
 				// IO messages. A null response, or an IOException from the callback, makes the
 				// helper fall back to its defaults.
-				int files = m_MaxFileID++;
-				m_fileslist.Add(files, response.getSink());
+				int ioId = m_MaxFileID++;
+				m_fileslist.Add(ioId, response.getSink());
 				createNewFileResponse.UseDefaults = false;
-				createNewFileResponse.IoId = files;
+				createNewFileResponse.IoId = ioId;
 				createNewFileResponse.Url = response.getUrl();
 			} else {
 				createNewFileResponse.UseDefaults = true;
@@ -2153,11 +2153,11 @@ namespace GallaVan
 			toNative.Type = ToNative.Types.Type.Openfileresponse;
 			OpenFileResponse openFileResponse = new OpenFileResponse();
 			if (response != null) {
-				int files = m_MaxFileID++;
-				m_fileslist.Add(files, response.getSink());
-				DebugPrint ("OPENFILECALLBACK returning ioId " + files);
+				int ioId = m_MaxFileID++;
+				m_fileslist.Add(ioId, response.getSink());
+				DebugPrint ("OPENFILECALLBACK returning ioId " + ioId);
 				openFileResponse.WasHandled = true;
-				openFileResponse.IoId = files;
+				openFileResponse.IoId = ioId;
 			} else {
 				openFileResponse.WasHandled = false;
 			}
@@ -2236,14 +2236,14 @@ namespace GallaVan
 			}
 			ToNative toNative = new ToNative();
 			toNative.Type = ToNative.Types.Type.Createnewtempfileresponse;
-			CreateNewTempFileResponse response2 = new CreateNewTempFileResponse();
+			CreateNewTempFileResponse createNewTempFileResponse = new CreateNewTempFileResponse();
 			// When there is no response the IoId field is left at its protobuf default.
 			if (response != null) {
-				int files = m_MaxFileID++;
-				m_fileslist.Add(files, response.getSink());
-				response2.IoId = files;
+				int ioId = m_MaxFileID++;
+				m_fileslist.Add(ioId, response.getSink());
+				createNewTempFileResponse.IoId = ioId;
 			}
-			toNative.CreateNewTempFileResponse = response2;
+			toNative.CreateNewTempFileResponse = createNewTempFileResponse;
 			sendPBMessage(toNative);
 		}
 
