@@ -9,18 +9,18 @@ namespace GallaVan
 	/// </summary>
 	public class GallaVanCallback
 	{
-		private GallaVan m_oil = null;
+		private GallaVan m_gallaVan = null;
 
 		/// <summary>
 		/// Gives OpenFile access to the input and template directories of the owning GallaVan.
 		/// </summary>
-		internal void setGallaVan(GallaVan oil)
+		internal void setGallaVan(GallaVan gallaVan)
 		{
-			m_oil = oil;
+			m_gallaVan = gallaVan;
 		}
 
 		/// <summary>
-		/// This callbackistn is intended to notify the DMS when a referenced object
+		/// This callback is intended to notify the DMS when a referenced object
 		/// is exported via the OEX function with the Content flag.  The DMS
 		/// should record the path url mapping.
 		/// </summary>
@@ -63,11 +63,11 @@ namespace GallaVan
             switch (fileType)
             {
                 case Zenlelia.OpenFileCallback.Types.FileType.Input:
-                    if (m_oil != null && m_oil.getInputDirectory() != null)
+                    if (m_gallaVan != null && m_gallaVan.getInputDirectory() != null)
                     {
                         // Input and template names are resolved only inside their configured
                         // directory.
-                        FileInfo file = ResolveInDirectory(m_oil.getInputDirectory(), fileName);
+                        FileInfo file = ResolveInDirectory(m_gallaVan.getInputDirectory(), fileName);
                         if (file != null && file.Exists)
                         {
                             return new OpenFileResponse(file);
@@ -75,9 +75,9 @@ namespace GallaVan
                     }
                     break;
                 case Zenlelia.OpenFileCallback.Types.FileType.Template:
-                    if (m_oil != null && m_oil.getTemplateDirectory() != null)
+                    if (m_gallaVan != null && m_gallaVan.getTemplateDirectory() != null)
                     {
-                        FileInfo file = ResolveInDirectory(m_oil.getTemplateDirectory(), fileName);
+                        FileInfo file = ResolveInDirectory(m_gallaVan.getTemplateDirectory(), fileName);
                         if (file != null && file.Exists)
                         {
                             return new OpenFileResponse(file);

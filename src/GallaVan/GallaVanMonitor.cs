@@ -253,29 +253,29 @@ namespace GallaVan
 		{
 			PrintDebugInfo("getProcessOwnerImp()", DEBUGINFO.ProcessLo);
 
-			ProcessOwner m_owner = null;
+			ProcessOwner owner = null;
 			if (m_processList.Count == 0)
 			{
 				PrintDebugInfo("processList size is 0 create a new one", DEBUGINFO.ProcessLo);
 				//delay needed to stablish time to kill processes created to replace current ones being used
 				m_timetakenToCreateProcess = procCreateTimeOutMiliSec;  //m_timetakenToCreateProcess in millisec
-				m_owner = new GallaVan();
-				PrintDebugInfo("GetProcessOwner created new GallaVan" + (m_owner != null ? m_owner.ToString() : ""), DEBUGINFO.ProcessHi);
+				owner = new GallaVan();
+				PrintDebugInfo("GetProcessOwner created new GallaVan" + (owner != null ? owner.ToString() : ""), DEBUGINFO.ProcessHi);
 			}
 			else
 			{
 				// Do last in-first-out
-				int x = m_processList.Count - 1;
-				ProcessMonitorInfo info = m_processList[x];
-				PrintDebugInfo("GetProcessOwner Found process" + info.owner + "   processes in Queue = " + x.ToString(), DEBUGINFO.ProcessHi);
-				m_processList.RemoveAt(x);
-				m_owner = info.owner;
+				int lastIndex = m_processList.Count - 1;
+				ProcessMonitorInfo info = m_processList[lastIndex];
+				PrintDebugInfo("GetProcessOwner Found process" + info.owner + "   processes in Queue = " + lastIndex.ToString(), DEBUGINFO.ProcessHi);
+				m_processList.RemoveAt(lastIndex);
+				owner = info.owner;
 			}
 
 			//Add to the used List
-			m_processInUseList.Add(m_owner);
+			m_processInUseList.Add(owner);
 
-			return m_owner;
+			return owner;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
