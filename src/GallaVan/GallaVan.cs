@@ -1753,8 +1753,6 @@ namespace GallaVan
 		public int GetIoIdForFile (FileInfo fileinfo)
 		{
 			BasicIO file = new FileToBasicIO (fileinfo, false);
-			// The result of this call is discarded.
-			file.getUnderlyingFile ();
 
 			int ioid = m_MaxFileID++;
 			m_fileslist.Add (ioid, file);

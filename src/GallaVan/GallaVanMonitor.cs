@@ -188,7 +188,7 @@ namespace GallaVan
 							ThreadMonitorInfo info = m_threadMap[thread];
 							// The deadline is extended by the latest creation allowance so time
 							// spent starting a worker is not charged to the request.
-							if (info.hasTimeout && Environment.TickCount > (long) (info.endTime + m_timetakenToCreateProcess))
+							if (info.hasTimeout && Environment.TickCount > info.endTime + m_timetakenToCreateProcess)
 							{
 								// A thread still running after one interrupt is interrupted again
 								// on every poll.
@@ -216,7 +216,7 @@ namespace GallaVan
 							{
 								++nUsedProc;
 								//Do not kill the min number of processes required
-								if (nUsedProc > m_MinimumIdleProcesses && info.hasTimeout && Environment.TickCount > (long) info.endTime)
+								if (nUsedProc > m_MinimumIdleProcesses && info.hasTimeout && Environment.TickCount > info.endTime)
 								{
 									PrintDebugInfo("RUN : Ending process " + info.owner, DEBUGINFO.ProcessHi);
 									// Ending happens under the lock, so other callers wait until
